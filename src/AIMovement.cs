@@ -399,8 +399,8 @@ public class AIMovement : MonoBehaviour {
 
                             h = UsefullFunctions.GetHorizontalInput(thisTransform.forward, targetDir);
 
-                            // The returned value is discarded, so h is not changed by this call.
-                            allReferencesManager.gameController.GetDifficulty_RandomizeH(h);
+                            // The difficulty adds its drifting steering error to h.
+                            h = allReferencesManager.gameController.GetDifficulty_RandomizeH(h);
                         }
                 }
             }

@@ -88,7 +88,7 @@ public class Audio_Manager : MonoBehaviour {
 
 	public void Consumable()
 	{
-		PlayerSelect_Audio.Play ();
+		Consumable_Audio.Play ();
 	}
 
 	public void Impact()

@@ -269,7 +269,7 @@ public class GameController : MonoBehaviour
                     break;
             }
             //If he is the last player
-            if (i == 0)
+            if (!playerdAdded && i < 10)
             {
                 playersTexts[i].text = playerAllReferences.displayName + " [" + PrettyScore.BeautifyScore(playerScore) + "]";
                 i++;

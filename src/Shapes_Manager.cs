@@ -111,6 +111,7 @@ public class Shapes_Manager : MonoBehaviour
                 }
                 //values
                 ShapesReuseValues[ShapesReuse[i].name].SetValues();
+                ShapesReuseValues[ShapesReuse[i].name].InvokeAnimation();
                 break;
             }
         }

@@ -525,6 +525,7 @@ public class Ui_Manager : MonoBehaviour
         // The menu stops taking input during the fade. StartGame_CR makes it interactable again
         // after hiding the panel.
         main_Gui.thisCanvasGroup.interactable = false;
+        SetWhichGuiIsOpen(WhichGuiIsOpen.Game_Gui);
         SetPlayerName();
         SpawnPlayer();
     }
@@ -1715,6 +1716,7 @@ public class Ui_Manager : MonoBehaviour
         }
 
         animation_Gui.thisPanel.SetActive(false);
+        SetWhichGuiIsOpen(WhichGuiIsOpen.CanQuit);
         // The menu path also restores the ad buttons for the next game over.
         ResetAdButtons();
 
