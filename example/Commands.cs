@@ -35,7 +35,7 @@ public class Commands
                 Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 return !Host.QuitRequested;
             case "tap":
-                Tap(words[1]);
+                Tap(string.Join(" ", words.Skip(1)));
                 break;
             case "type":
                 var field = Find<InputField>(words[1]);

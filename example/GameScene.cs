@@ -95,7 +95,7 @@ public class GameScene
     /// <summary>A panel of the canvas with its CanvasGroup.</summary>
     static CanvasGroup Panel(string name, Transform parent)
     {
-        var rt = Rect(name, parent, 640, 360, 1280, 720);
+        var rt = Rect(name, parent, 0, 0, 1280, 720);
         rt.gameObject.SetActive(false);
         return rt.gameObject.AddComponent<CanvasGroup>();
     }

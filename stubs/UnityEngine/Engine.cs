@@ -107,6 +107,7 @@ namespace UnityEngine
         static void Activate(Transform t)
         {
             if (!t.gameObject.activeInHierarchy) return;
+            foreach (var col in t.gameObject.components.OfType<Collider>()) col.syncedFrame = -1;
             foreach (var mb in t.gameObject.components.OfType<MonoBehaviour>().ToArray())
             {
                 if (!t.gameObject.activeInHierarchy) return;
@@ -190,7 +191,7 @@ namespace UnityEngine
             }
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type.IsValueType) { result = value; return true; }
             if (typeof(Delegate).IsAssignableFrom(type)) return false;
-            if (type.FullName != null && type.FullName.StartsWith("UnityEngine.Events.")) { result = Activator.CreateInstance(type, true); return true; }
+            if (typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(type)) { result = Activator.CreateInstance(type, true); return true; }
             if (value == null) return true;
             if (type.IsArray)
             {
@@ -285,6 +286,7 @@ namespace UnityEngine
         {
             var active = Colliders.Where(c => c.enabled && c.gameObject.activeInHierarchy).ToArray();
             var bounds = active.Select(c => c.bounds).ToArray();
+            for (int i = 0; i < active.Length; i++) { active[i].synced = bounds[i]; active[i].syncedFrame = frame; }
             var pending = new List<(Collider, Collider, long)>();
             var now = new HashSet<long>();
             for (int i = 0; i < active.Length; i++)

@@ -9,9 +9,18 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
+        [SerializeField] bool m_Enabled = true;
         public bool isTrigger = true;
+        internal Bounds synced;
+        internal int syncedFrame = -1;
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; syncedFrame = -1; } }
         public Bounds bounds { get { return Physics.UnitCubeBounds(transform); } }
+
+        /// <summary>
+        /// Where physics holds the collider: as of this frame's physics step, as Unity does without
+        /// auto-synced transforms; a collider enabled or activated since is taken where it is.
+        /// </summary>
+        internal Bounds PhysicsBounds { get { return syncedFrame == Engine.frame ? synced : bounds; } }
     }
 
     public class BoxCollider : Collider { }
@@ -64,7 +73,7 @@ namespace UnityEngine
         public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             Bounds box = Box(center, halfExtents, orientation);
-            return Live(layerMask).Any(c => c.bounds.Intersects(box));
+            return Live(layerMask).Any(c => c.PhysicsBounds.Intersects(box));
         }
 
         public static int OverlapBoxNonAlloc(Vector3 center, Vector3 halfExtents, Collider[] results, Quaternion orientation, int mask, QueryTriggerInteraction queryTriggerInteraction)
@@ -74,7 +83,7 @@ namespace UnityEngine
             foreach (var c in Live(mask))
             {
                 if (n >= results.Length) break;
-                if (c.bounds.Intersects(box)) results[n++] = c;
+                if (c.PhysicsBounds.Intersects(box)) results[n++] = c;
             }
             return n;
         }
@@ -90,7 +99,7 @@ namespace UnityEngine
             float best = float.MaxValue;
             foreach (var c in Live(layerMask))
             {
-                Bounds b = c.bounds;
+                Bounds b = c.PhysicsBounds;
                 Vector3 min = b.min - Vector3.one * radius, max = b.max + Vector3.one * radius;
                 float tEnter = float.MinValue, tExit = float.MaxValue;
                 bool miss = false;

@@ -86,6 +86,12 @@ namespace UnityEngine
         }
 
         static string FilePath() { return Path.Combine(Application.persistentDataPath, "prefs.json"); }
+        /// <summary>Writes what was loaded, as Unity does on quit, then forgets it.</summary>
+        internal static void Quit()
+        {
+            if (values != null) Save();
+            values = null;
+        }
         internal static void Forget() { values = null; }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
@@ -167,7 +173,7 @@ namespace StandIn
 
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
-        /// <summary>Disables every object first (OnDisable), then forgets the scene and its state.</summary>
+        /// <summary>Disables every object first (OnDisable), saves PlayerPrefs as a quit does, then forgets the scene.</summary>
         public static void Teardown()
         {
             foreach (var go in Engine.AllObjects.ToArray())
@@ -176,7 +182,7 @@ namespace StandIn
             DG.Tweening.Core.TweenRunner.Clear();
             NativeDialog.Clear();
             Input.Clear();
-            PlayerPrefs.Forget();
+            PlayerPrefs.Quit();
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1f;
             AudioListener.volume = 1f;
             Application.quitRequested = false;
