@@ -38,10 +38,10 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Tears the scene down and starts it again on the same saved data.</summary>
-    protected void Restart(int enemies = 0)
+    protected void Restart(int enemies = 0, App_Stores store = App_Stores.Google)
     {
         Host.Teardown();
-        Start(enemies);
+        Start(enemies, store);
     }
 
     protected void Do(params string[] lines)
