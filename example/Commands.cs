@@ -121,6 +121,14 @@ public class Commands
             var taps = panel.GetComponentsInChildren<Selectable>().Where(s => Tappable(s) && !(s is InputField))
                 .Select(s => s is Toggle t ? s.name + (t.isOn ? "(on)" : "(off)") : s.name);
             output.WriteLine("    tap: " + string.Join(", ", taps));
+            var player = scene.controller.playerAllReferences;
+            if (panel.gameObject == scene.gameUi.game_Gui.thisPanel && player.snakeHead.gameObject.activeInHierarchy)
+            {
+                Vector3 at = player.snakeHead.position, heading = player.snakeHead.forward;
+                output.WriteLine("    your snake: at " + at.x.ToString("0", CultureInfo.InvariantCulture) + ", " + at.z.ToString("0", CultureInfo.InvariantCulture)
+                    + " heading " + (Mathf.Atan2(heading.x, heading.z) * Mathf.Rad2Deg).ToString("0", CultureInfo.InvariantCulture) + " deg, speed " + player.ReturnSpeed()
+                    + (player.snakeHeadParticle.isPlaying ? ", glowing" : ""));
+            }
             var inputs = panel.GetComponentsInChildren<InputField>().Select(f => f.name + " \"" + f.text + "\"");
             if (inputs.Any()) output.WriteLine("    type: " + string.Join(", ", inputs));
         }

@@ -215,9 +215,9 @@ public class GameScene
         players.Meshes = new Mesh[6];
         for (int i = 0; i < 6; i++) players.Meshes[i] = new Mesh { name = "Sphere_" + i };
         players.sphereMesh = SphereMeshes.Sphere_220;
-        players.Players_SetUp = new[] { Skin("Classic_0", "unlocked", 0), Skin("Classic_1", "locked", 50) };
-        players.PlayersLegendary_SetUp = new[] { Skin("Legendary_0", "locked", 150), Skin("Legendary_1", "locked", 300) };
-        players.PlayersHats_SetUp = new[] { Skin("Hats_0", "locked", 100), Skin("Hats_1", "locked", 200) };
+        players.Players_SetUp = new[] { Skin("Classic_0", "unlocked", 0), Skin("Classic_1", "locked", 5) };
+        players.PlayersLegendary_SetUp = new[] { Skin("Legendary_0", "locked", 40), Skin("Legendary_1", "locked", 80) };
+        players.PlayersHats_SetUp = new[] { Skin("Hats_0", "locked", 10), Skin("Hats_1", "locked", 20) };
 
         controller = Add<GameController>("GameController", r, "GameController");
         controller.huntDistance = 20;

@@ -291,9 +291,9 @@ public class JobTests : GameTest
         Assert.True(scene.audio.PlayerCancel_Audio.isPlaying);
         Assert.Equal("locked", PlayerPrefs.GetString("Classic_1"));
 
-        PlayerPrefs_Saves.SaveConsumables(60);
+        PlayerPrefs_Saves.SaveConsumables(8);
         Do("tap Button Classic_1", "wait 1");
-        Assert.Equal(10, PlayerPrefs_Saves.LoadConsumables());
+        Assert.Equal(3, PlayerPrefs_Saves.LoadConsumables());
         Assert.Equal("unlocked", PlayerPrefs.GetString("Classic_1"));
         Assert.True(scene.ui.shopUnlock_Gui.thisPanel.activeSelf);
         Assert.True(Named("Classic_1 Shop").activeSelf);
