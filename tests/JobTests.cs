@@ -179,6 +179,11 @@ public class JobTests : GameTest
         Start(2, seconds: 0.1f);
         var snakes = scene.enemies.EnemiesAllReferences.Values.ToArray();
         Assert.All(snakes, s => Assert.True(Vector3.Distance(s.snakeHead.position, PlayerHead.position) >= 30f));
+        for (int i = 0; i < 20; i++)
+        {
+            scene.enemies.SetEnemy(snakes[0]);
+            Assert.True(Vector3.Distance(snakes[0].snakeHead.position, PlayerHead.position) >= 30f);
+        }
 
         var offScreen = snakes[0];
         Place(offScreen.snakeHead, new Vector3(40, 1, 40));
