@@ -10,7 +10,7 @@ namespace DG.Tweening
     /// <summary>Only the eases the game names; Unset means DOTween's default, OutQuad.</summary>
     public enum Ease { Unset, Linear, InCirc, OutCirc, InOutCirc }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Incremental }
 
     public static class DOTween
     {

@@ -104,9 +104,8 @@ namespace DG.Tweening.Core
             t.elapsed += dt;
             while (t.elapsed >= t.duration)
             {
-                // The loop ends on its exact end value (a Yoyo loop going back ends on the start).
-                bool backwards = t.loopType == LoopType.Yoyo && t.completedLoops % 2 == 1;
-                t.Apply(backwards ? 0f : 1f);
+                // The loop ends on its exact end value.
+                t.Apply(1f);
                 t.completedLoops++;
                 if (t.loops != -1 && t.completedLoops >= t.loops)
                     return true;
@@ -117,10 +116,7 @@ namespace DG.Tweening.Core
                     t.Increment();
             }
 
-            float f = t.elapsed / t.duration;
-            if (t.loopType == LoopType.Yoyo && t.completedLoops % 2 == 1)
-                f = 1f - f;
-            t.Apply(EaseCurves.Evaluate(t.ease, f));
+            t.Apply(EaseCurves.Evaluate(t.ease, t.elapsed / t.duration));
             return false;
         }
     }

@@ -329,7 +329,6 @@ namespace UnityEngine
         internal static void Frame(float dt)
         {
             frame++;
-            Time.frameCount = frame;
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;

@@ -20,7 +20,6 @@ namespace UnityEngine
         internal readonly int instanceId = ++nextId;
         string m_Name = "";
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public int GetInstanceID() { return instanceId; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
         public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
@@ -114,12 +113,6 @@ namespace UnityEngine
         }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         /// <summary>Depth-first pre-order, this object first.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -140,15 +133,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.AllObjects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
-        }
-        public static GameObject Find(string name)
-        {
-            foreach (var go in Engine.AllObjects) if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
     }
 
     public class Component : Object
@@ -162,7 +146,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
     }
 
@@ -197,7 +180,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
         public void CancelInvoke() { Engine.CancelInvoke(this); }
     }
@@ -224,7 +206,6 @@ namespace UnityEngine
             get { return m_Parent; }
             set { SetParent(value, true); }
         }
-        public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -265,7 +246,6 @@ namespace UnityEngine
         }
         public Vector3 TransformPoint(Vector3 p) { Vector3 q = LocalToParent(p); return m_Parent == null ? q : m_Parent.TransformPoint(q); }
         public Vector3 InverseTransformPoint(Vector3 p) { return ParentToLocal(m_Parent == null ? p : m_Parent.InverseTransformPoint(p)); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         public Vector3 position
         {
@@ -280,7 +260,6 @@ namespace UnityEngine
         public Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
         public void Rotate(Vector3 eulers, Space relativeTo)

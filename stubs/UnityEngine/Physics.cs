@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField] bool m_Enabled = true;
-        public bool isTrigger = true;
         internal Bounds synced;
         internal int syncedFrame = -1;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; syncedFrame = -1; } }
@@ -23,12 +22,9 @@ namespace UnityEngine
         internal Bounds PhysicsBounds { get { return syncedFrame == Engine.frame ? synced : bounds; } }
     }
 
-    public class BoxCollider : Collider { }
-
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity;
     }
 
     public struct RaycastHit

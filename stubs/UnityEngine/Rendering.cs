@@ -8,7 +8,6 @@ using System.IO.Compression;
 namespace UnityEngine
 {
     public class Mesh : Object { }
-    public class Shader : Object { }
     public class Sprite : Object { }
     public class Font : Object { public Material material = new Material(); }
 
@@ -54,18 +53,8 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public float aspect = 16f / 9f;
-
-        public static Camera main
-        {
-            get
-            {
-                var go = GameObject.FindWithTag("MainCamera");
-                return go == null ? null : go.GetComponent<Camera>();
-            }
-        }
 
         internal bool Sees(Vector3 point)
         {
