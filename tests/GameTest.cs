@@ -70,6 +70,14 @@ public abstract class GameTest : IDisposable
         Named("Diamonds Parent").SetActive(false);
     }
 
+    /// <summary>Sets the player's length, then runs it into the right wall: it dies on the next frame.</summary>
+    protected void DieOnWall(float length = 0f)
+    {
+        PlayerBody.SetLength(length - PlayerBody.ReturnLength());
+        Place(PlayerHead, new Vector3(54.5f, 1, 0), 90);
+        Host.Step();
+    }
+
     protected static void Place(Transform t, Vector3 position, float yaw = 0f)
     {
         t.position = position;

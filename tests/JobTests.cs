@@ -8,13 +8,6 @@ using Xunit;
 /// <summary>One test a job of JOBS.md (1 to 17), through the example's scene and typed commands.</summary>
 public class JobTests : GameTest
 {
-    void DieOnWall(float length = 0f)
-    {
-        PlayerBody.SetLength(length);
-        Place(PlayerHead, new Vector3(54.5f, 1, 0), 90);
-        Host.Step();
-    }
-
     [Fact]
     public void Launch_CreatesSavesThenMenuAndRestoresSavedChoices()
     {

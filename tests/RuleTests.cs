@@ -8,13 +8,6 @@ public class RuleTests : GameTest
 {
     int Count(string text) { return Output.Split(text).Length - 1; }
 
-    void DieOnWall(float length)
-    {
-        PlayerBody.SetLength(length - PlayerBody.ReturnLength());
-        Place(PlayerHead, new Vector3(54.5f, 1, 0), 90);
-        Host.Run(2.5f);
-    }
-
     [Fact]
     public void HuntingSnakesSteerWithTheDifficultysDriftingError()
     {
@@ -130,12 +123,14 @@ public class RuleTests : GameTest
         Do("tap previousDifficulty_Btn");
         PlayAt(Vector3.up);
         DieOnWall(30);
+        Host.Run(2.5f);
         Assert.Equal(30, PlayerPrefs_Saves.LoadBestScoreBEGINNER());
         Assert.Equal(0, PlayerPrefs_Saves.LoadBestScoreINTERMEDIATE());
         Assert.True(scene.ui.gameOver_Gui.HighScore.activeSelf);
         Assert.Equal("beginner", scene.ui.gameOver_Gui.difficultyImage.sprite.name);
         Do("tap restart_Btn", "wait 1");
         DieOnWall(30);
+        Host.Run(2.5f);
         Assert.False(scene.ui.gameOver_Gui.HighScore.activeSelf);
         Assert.Equal("Best  30", scene.ui.gameOver_Gui.bestScore_Txt.text);
         Assert.DoesNotContain("Leaderboard: submitted", Output);
@@ -240,13 +235,17 @@ public class RuleTests : GameTest
         Start();
         PlayAt(Vector3.up);
         DieOnWall(10);
+        Host.Run(2.5f);
         Assert.Equal(0, Count("Do you Like this Game?"));
         Do("tap restart_Btn", "wait 1");
         DieOnWall(25);
+        Host.Run(2.5f);
         Do("answer later", "tap restart_Btn", "wait 1");
         DieOnWall(25);
+        Host.Run(2.5f);
         Do("answer rate", "tap restart_Btn", "wait 1");
         DieOnWall(25);
+        Host.Run(2.5f);
         Assert.Equal(2, Count("Do you Like this Game?"));
         Assert.Contains("Analytics: Rate_PopUpPanel {state=YES}", Output);
     }
