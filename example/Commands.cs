@@ -125,7 +125,7 @@ public class Commands
             if (panel.gameObject == scene.gameUi.game_Gui.thisPanel && player.snakeHead.gameObject.activeInHierarchy)
             {
                 Vector3 at = player.snakeHead.position, heading = player.snakeHead.forward;
-                output.WriteLine("    your snake: at " + at.x.ToString("0", CultureInfo.InvariantCulture) + ", " + at.z.ToString("0", CultureInfo.InvariantCulture)
+                output.WriteLine("    your snake (" + player.name + "): at " + at.x.ToString("0", CultureInfo.InvariantCulture) + ", " + at.z.ToString("0", CultureInfo.InvariantCulture)
                     + " heading " + (Mathf.Atan2(heading.x, heading.z) * Mathf.Rad2Deg).ToString("0", CultureInfo.InvariantCulture) + " deg, speed " + player.ReturnSpeed()
                     + (player.snakeHeadParticle.isPlaying ? ", glowing" : ""));
             }
