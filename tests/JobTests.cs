@@ -249,7 +249,7 @@ public class JobTests : GameTest
         Host.Run(2.5f);
         Do("tap rate_Btn", "tap share_Btn", "wait 0.1");
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.snakearena", Output);
-        byte[] png = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "Slide.png"));
+        byte[] png = File.ReadAllBytes(Directory.GetFiles(Application.persistentDataPath, "*.png").Single());
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4).ToArray());
         Assert.Contains("I just scored 7 on", Output);
         Assert.Contains("startActivity: android.intent.action.SEND", Output);
