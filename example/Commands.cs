@@ -1,6 +1,7 @@
 // The player's touches as typed commands: each runs against the live scene, then one frame passes
 // (wait S runs S seconds of frames).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -65,10 +66,14 @@ public class Commands
         return !Host.QuitRequested;
     }
 
+    static IEnumerable<GameObject> Active(string name)
+    {
+        return Host.AllObjects.Where(go => go.name == name && go.activeInHierarchy);
+    }
+
     static T Find<T>(string name) where T : Component
     {
-        return Host.AllObjects.Where(go => go.name == name && go.activeInHierarchy)
-            .Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
+        return Active(name).Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
     /// <summary>A touch lands only on an active, interactable control with no blocking CanvasGroup above.</summary>
@@ -85,15 +90,14 @@ public class Commands
 
     void Tap(string name)
     {
-        var target = Host.AllObjects.Where(go => go.name == name && go.activeInHierarchy)
-            .Select(go => go.GetComponent<Selectable>()).FirstOrDefault(s => s != null && Tappable(s));
+        var target = Active(name).Select(go => go.GetComponent<Selectable>()).FirstOrDefault(s => s != null && Tappable(s));
         if (target is IPointerClickHandler click) click.OnPointerClick(new PointerEventData());
         else output.WriteLine("tap: nothing to tap named " + name);
     }
 
     void Pointer(string[] words)
     {
-        var go = Host.AllObjects.FirstOrDefault(o => o.name == words[1] && o.activeInHierarchy);
+        var go = Active(words[1]).FirstOrDefault();
         if (go == null) { output.WriteLine(words[0] + ": nothing active named " + words[1]); return; }
         var data = new PointerEventData();
         int idAt = words[0] == "up" ? 2 : 4;
