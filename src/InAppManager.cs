@@ -11,6 +11,9 @@ public class InAppManager : MonoBehaviour
 
     const string NoAds = "no_ads";
     const string AllPlayers = "all_players";
+    const string PlayersClassic = "players_classic";
+    const string PlayersLegendary = "players_legendary";
+    const string PlayersHats = "players_hats";
     const string GemPack_1200 = "gem_pack_1200";
 
     public void PurchaseNoAds()
@@ -24,6 +27,27 @@ public class InAppManager : MonoBehaviour
     {
         BillingStore.Purchase(AllPlayers, (bool done) => {
             if (done) ui_Manager.UnlockAllPlayers(true);
+        });
+    }
+
+    public void PurchasePlayersClassic()
+    {
+        BillingStore.Purchase(PlayersClassic, (bool done) => {
+            if (done) ui_Manager.UnlockAllPlayersClassic(true);
+        });
+    }
+
+    public void PurchasePlayersLegendary()
+    {
+        BillingStore.Purchase(PlayersLegendary, (bool done) => {
+            if (done) ui_Manager.UnlockAllPlayersLegendary(true);
+        });
+    }
+
+    public void PurchasePlayersHats()
+    {
+        BillingStore.Purchase(PlayersHats, (bool done) => {
+            if (done) ui_Manager.UnlockAllPlayersHats(true);
         });
     }
 
@@ -52,6 +76,18 @@ public class InAppManager : MonoBehaviour
             else if (productId == AllPlayers)
             {
                 ui_Manager.UnlockAllPlayers(false);
+            }
+            else if (productId == PlayersClassic)
+            {
+                ui_Manager.UnlockAllPlayersClassic(false);
+            }
+            else if (productId == PlayersLegendary)
+            {
+                ui_Manager.UnlockAllPlayersLegendary(false);
+            }
+            else if (productId == PlayersHats)
+            {
+                ui_Manager.UnlockAllPlayersHats(false);
             }
         });
     }

@@ -338,6 +338,7 @@ public class Ui_Manager : MonoBehaviour
     {
         if (packagesManager.whichStore == App_Stores.Google || packagesManager.whichStore == App_Stores.IOS)
         {
+            inAppManager.PurchasePlayersClassic();
         }
         else
         {
@@ -348,6 +349,7 @@ public class Ui_Manager : MonoBehaviour
     {
         if (packagesManager.whichStore == App_Stores.Google || packagesManager.whichStore == App_Stores.IOS)
         {
+            inAppManager.PurchasePlayersLegendary();
         }
         else
         {
@@ -358,6 +360,7 @@ public class Ui_Manager : MonoBehaviour
     {
         if (packagesManager.whichStore == App_Stores.Google || packagesManager.whichStore == App_Stores.IOS)
         {
+            inAppManager.PurchasePlayersHats();
         }
         else
         {

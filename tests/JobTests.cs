@@ -316,12 +316,20 @@ public class JobTests : GameTest
     {
         Start();
         Do("tap inAppGui_Btn", "wait 1", "tap unlockAll_Btn", "tap noAds_Btn", "tap packGemsLow");
+        Do("tap unlockClassic", "tap unlockLegendary", "tap unlockHats");
         Assert.True(PlayerPrefs_Saves.LoadLockedPlayers());
         Assert.True(PlayerPrefs_Saves.LoadCanShowAds());
         Assert.Equal(0, PlayerPrefs_Saves.LoadConsumables());
-        Assert.Contains("refused", Output);
+        Assert.Contains("purchase of players_hats refused", Output);
+        AssertCategoriesLocked(true, true, true);
 
         BillingStore.ApprovePurchases = true;
+        Do("tap unlockLegendary");
+        AssertCategoriesLocked(true, false, true);
+        Do("tap unlockHats");
+        AssertCategoriesLocked(true, false, false);
+        Do("tap unlockClassic");
+        AssertCategoriesLocked(false, false, false);
         Do("tap unlockAll_Btn", "tap noAds_Btn", "tap packGemsLow");
         Assert.False(PlayerPrefs_Saves.LoadLockedPlayers());
         Assert.All(scene.players.AllShopPlayers, p => Assert.Equal("unlocked", p.status));
@@ -333,6 +341,17 @@ public class JobTests : GameTest
         scene.packages.whichStore = App_Stores.Amazon;
         Do("tap packGemsMid");
         Assert.Contains("Coming Soon", Output);
+    }
+
+    /// <summary>Each category's saved flag and skins: locked, or all unlocked.</summary>
+    void AssertCategoriesLocked(bool classic, bool legendary, bool hats)
+    {
+        Assert.Equal(classic, PlayerPrefs_Saves.LoadLockedClassicPlayers());
+        Assert.Equal(legendary, PlayerPrefs_Saves.LoadLockedLegendaryPlayers());
+        Assert.Equal(hats, PlayerPrefs_Saves.LoadLockedHatsPlayers());
+        Assert.Equal(classic, scene.players.Players_SetUp.Any(p => p.status == "locked"));
+        Assert.Equal(legendary, scene.players.PlayersLegendary_SetUp.Any(p => p.status == "locked"));
+        Assert.Equal(hats, scene.players.PlayersHats_SetUp.Any(p => p.status == "locked"));
     }
 
     [Fact]

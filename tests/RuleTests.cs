@@ -219,13 +219,18 @@ public class RuleTests : GameTest
         Start(store: App_Stores.IOS);
         Assert.True(scene.ui.shop_Gui.restorePurchases_Btn.gameObject.activeSelf);
         BillingStore.ApprovePurchases = true;
-        Do("tap inAppGui_Btn", "wait 1", "tap noAds_Btn", "tap packGemsLow");
+        Do("tap inAppGui_Btn", "wait 1", "tap noAds_Btn", "tap packGemsLow", "tap unlockClassic", "tap unlockHats");
         PlayerPrefs.DeleteAll();
         Restart(store: App_Stores.IOS);
         Assert.True(PlayerPrefs_Saves.LoadCanShowAds());
+        Assert.True(PlayerPrefs_Saves.LoadLockedHatsPlayers());
         Do("tap shop_Btn", "wait 1", "tap restorePurchases_Btn");
         Assert.False(PlayerPrefs_Saves.LoadCanShowAds());
         Assert.True(PlayerPrefs_Saves.LoadLockedPlayers());
+        Assert.False(PlayerPrefs_Saves.LoadLockedClassicPlayers());
+        Assert.True(PlayerPrefs_Saves.LoadLockedLegendaryPlayers());
+        Assert.False(PlayerPrefs_Saves.LoadLockedHatsPlayers());
+        Assert.Equal("unlocked", scene.players.PlayersHats_SetUp[1].status);
         Assert.Equal(0, PlayerPrefs_Saves.LoadConsumables());
     }
 
