@@ -122,6 +122,8 @@ public class Commands
             output.WriteLine("  [" + panel.name + "]" + (group != null && group.alpha < 0.99f ? " alpha " + group.alpha.ToString("0.00", CultureInfo.InvariantCulture) : ""));
             var texts = panel.GetComponentsInChildren<TMP_Text>().Where(t => t.text != "").Select(t => t.name + ": " + t.text);
             foreach (var text in texts) output.WriteLine("    " + text);
+            foreach (var image in panel.GetComponentsInChildren<Image>().Where(i => i.name == "difficultyImage" && i.sprite != null))
+                output.WriteLine("    difficultyImage: " + image.sprite.name);
             var taps = panel.GetComponentsInChildren<Selectable>().Where(s => Tappable(s) && !(s is InputField))
                 .Select(s => s is Toggle t ? s.name + (t.isOn ? "(on)" : "(off)") : s.name);
             output.WriteLine("    tap: " + string.Join(", ", taps));

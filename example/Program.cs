@@ -7,7 +7,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        GameScene scene = GameScene.Build();
+        GameScene scene = GameScene.Build(store: args.Length > 0 ? Enum.Parse<App_Stores>(args[0], true) : App_Stores.Google);
         var commands = new Commands(scene, Console.Out);
         Console.WriteLine("Game started. Commands: wait S, tap NAME, type NAME TEXT, down|drag NAME X Y [ID], up NAME [ID], back, answer WORD, screen, quit");
         string line;
