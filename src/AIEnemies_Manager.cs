@@ -57,9 +57,9 @@ public class AIEnemies_Manager : MonoBehaviour
 
     /// <summary>
     /// Retries with a new random point until it is at least minSpawnEnemyDistance from the player
-    /// and a 20x20x20 box around it hits nothing in spawnMask.
+    /// and a 20x20x20 box around it hits nothing in spawnMask. After 100 tries the last point is kept.
     /// </summary>
-    public void SetEnemy(AllReferencesManager enemyAllReferences)
+    public void SetEnemy(AllReferencesManager enemyAllReferences, int tries = 0)
     {
         //bounds
         float _offset = gameValues_Manager.wallsOffset;
@@ -76,10 +76,8 @@ public class AIEnemies_Manager : MonoBehaviour
         _distance = Mathf.Abs(Vector3.Distance(enemyAllReferences.snakeHead.position, gameController.playerAllReferences.snakeHead.position));
 
         //no shapes overlap
-        if(Physics.CheckBox(enemyAllReferences.snakeHead.position, Vector3.one*10.0f, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) || _distance < minSpawnEnemyDistance){
-            // Recursion has no limit, so a crowded level or a too-large minimum distance can
-            // overflow the stack.
-            SetEnemy(enemyAllReferences);
+        if((Physics.CheckBox(enemyAllReferences.snakeHead.position, Vector3.one*10.0f, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) || _distance < minSpawnEnemyDistance) && tries < 100){
+            SetEnemy(enemyAllReferences, tries + 1);
         } else {
             enemyAllReferences.snakeHead.gameObject.SetActive(true);
             // Reset comes before expand so the body is rebuilt from the new head position.

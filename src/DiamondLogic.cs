@@ -114,9 +114,9 @@ public class DiamondLogic : MonoBehaviour
         }
         
         //diamond movement
-        thisTransform.position+=_move;
+        thisTransform.position=_newPosition;
         //diamond rotation
-        thisTransform.Rotate(new Vector3(0.0f, rotationSpeed, 0.0f)*Time.deltaTime, Space.World);
+        thisTransform.Rotate(new Vector3(0.0f, rotationSpeed*rotationDirection, 0.0f)*Time.deltaTime, Space.World);
 
         //deltatimer to change direction
         timeCounter+=Time.deltaTime;

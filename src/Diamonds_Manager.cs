@@ -42,7 +42,7 @@ public class Diamonds_Manager : MonoBehaviour {
 		}
 	}
 
-	public void SetDiamond(GameObject diamond)
+	public void SetDiamond(GameObject diamond, int tries = 0)
 	{
 		// Reads SpawnBounds, which is filled in GameValues_Manager.Awake. If that has not run yet,
 		// the range shrinks to ±wallsOffset around the centre.
@@ -59,10 +59,10 @@ public class Diamonds_Manager : MonoBehaviour {
 		float randomZ = Random.Range (-z, z);
 		diamond.transform.position = new Vector3 (randomX, randomY, randomZ);
 
-		// If a 6x6x6 box overlaps anything on spawnMask, triggers included, the spot is rerolled.
-		// There is no limit on retries.
-		if (Physics.CheckBox (diamond.transform.position, Vector3.one * 3, Quaternion.identity, (int)gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide)) {
-			SetDiamond (diamond);
+		// If a 6x6x6 box overlaps anything on spawnMask, triggers included, the spot is rerolled,
+		// up to 100 times; then the last spot is kept.
+		if (Physics.CheckBox (diamond.transform.position, Vector3.one * 3, Quaternion.identity, (int)gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) && tries < 100) {
+			SetDiamond (diamond, tries + 1);
 		} else {
 			diamond.SetActive (true);
 		}

@@ -30,8 +30,10 @@ public class ShapeLogicReUse : MonoBehaviour
 
     private void OnDisable()
     {
-        // Stops a pending shrink so a reused shape does not start one left over from its last use.
+        // Stops a pending or running shrink so a reused shape does not go on with one left over
+        // from its last use.
         CancelInvoke();
+        thisTransform.DOKill();
         thisTransform.tag="ShapeReUse";
     }
 

@@ -93,6 +93,9 @@ public class ShareManager : MonoBehaviour
 
     void TakeScreenshot()
     {
+        // The previous capture's texture is released before a new one is made.
+        if (screenTexture != null)
+            Destroy(screenTexture);
         screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
         screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         screenTexture.Apply();
@@ -112,7 +115,7 @@ public class ShareManager : MonoBehaviour
         AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
 
         intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-        intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+        intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
         AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);

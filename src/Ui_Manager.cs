@@ -561,10 +561,10 @@ public class Ui_Manager : MonoBehaviour
     private void SpawnPlayer()
     {
         bool valueBack = false;
-        while (!valueBack)
+        for (int tries = 0; !valueBack && tries < 100; tries++)
         {
-            // This loops until SetPlayer returns true, all within one frame. If it never succeeds,
-            // the frame never ends.
+            // This loops until SetPlayer returns true, all within one frame, up to 100 times;
+            // SetPlayer always moves the player, so the last spot is kept.
             valueBack = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }
 

@@ -78,6 +78,15 @@ public abstract class GameTest : IDisposable
         Host.Step();
     }
 
+    /// <summary>Covers the whole level with a collider on the walls layer, so no spawn spot is free.</summary>
+    protected static void Crowd()
+    {
+        var crowd = new GameObject("Crowd") { layer = GameScene.WallsLayer };
+        crowd.AddComponent<Collider>();
+        crowd.transform.localScale = Vector3.one * 300;
+        Host.Step();
+    }
+
     protected static void Place(Transform t, Vector3 position, float yaw = 0f)
     {
         t.position = position;

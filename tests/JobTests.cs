@@ -88,8 +88,10 @@ public class JobTests : GameTest
         Assert.InRange(cam.z - (head.z - 20), -3f, 3f);
 
         Restart();
+        Crowd();
         Do("type playerNameInput", "tap play_Btn");
         Assert.Equal("Snake Arena", scene.gameUi.game_Gui.playerNameText.text);
+        Assert.True(PlayerHead.gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -127,7 +129,14 @@ public class JobTests : GameTest
         Host.Run(12.5f);
         Assert.True(dropped.activeSelf);
         Assert.True(dropped.transform.localScale.x < 2.5f);
+        Place(dropped.transform, new Vector3(3, 1, 300));
+        Host.Step();
+        Assert.False(dropped.activeSelf);
+        scene.shapes.FirstAvailableShapeReUse(new Vector3(3, 1, 3), false);
         Host.Run(2f);
+        Assert.True(dropped.activeSelf);
+        Assert.True(dropped.transform.localScale.x >= 2.5f);
+        Host.Run(12.5f);
         Assert.False(dropped.activeSelf);
 
         PlayAt(Vector3.up);
@@ -148,6 +157,10 @@ public class JobTests : GameTest
         Place(diamond.transform, new Vector3(5, 1, 5));
         Host.Run(1f);
         Assert.NotEqual(new Vector3(5, 1, 5), diamond.transform.position);
+        float bound = scene.values.ReturnLevelBounds().x;
+        Place(diamond.transform, new Vector3(bound + 1, 1, 0));
+        Host.Step();
+        Assert.True(diamond.transform.position.x <= bound);
 
         PlayAt(Vector3.up);
         Place(diamond.transform, PlayerHead.position + new Vector3(0, 0, 3));
@@ -164,6 +177,11 @@ public class JobTests : GameTest
         Host.Run(0.2f);
         Assert.Equal(1, scene.gameUi.Consumables);
         Assert.True(Vector3.Distance(diamond.transform.position, enemyHead.position) > 3f);
+
+        Crowd();
+        diamond.SetActive(false);
+        scene.diamonds.SetDiamond(diamond);
+        Assert.True(diamond.activeSelf);
     }
 
     [Fact]
@@ -190,6 +208,11 @@ public class JobTests : GameTest
         Assert.True(walker.snakeHead.gameObject.activeSelf);
         Assert.True(walker.snakeHead.position.x > -50f);
         Assert.Contains(scene.shapes.ShapesReuse, s => s.activeSelf);
+
+        scene.enemies.minSpawnEnemyDistance = 1000;
+        walker.snakeHead.gameObject.SetActive(false);
+        scene.enemies.SetEnemy(walker);
+        Assert.True(walker.snakeHead.gameObject.activeSelf);
     }
 
     [Fact]

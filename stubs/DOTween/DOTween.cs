@@ -25,6 +25,8 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal TweenCallback onComplete;
+        /// <summary>The object the shortcut was called on, which DOKill looks for.</summary>
+        internal object target;
 
         internal float delayElapsed;
         internal float elapsed;
@@ -72,23 +74,29 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>Kills the tweens started on this component, without completing them; gives how many.</summary>
+        public static int DOKill(this Component target)
+        {
+            return TweenRunner.Kill(target);
+        }
+
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return TweenRunner.Add(new TweenerCore<float>(
+            return TweenRunner.Add(target, new TweenerCore<float>(
                 () => target.alpha, v => target.alpha = v, endValue, duration,
                 (a, b) => a + b, (a, b) => a - b, (a, f) => a * f));
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return TweenRunner.Add(new TweenerCore<Vector3>(
+            return TweenRunner.Add(target, new TweenerCore<Vector3>(
                 () => target.localScale, v => target.localScale = v, endValue, duration,
                 (a, b) => a + b, (a, b) => a - b, (a, f) => a * f));
         }
 
         public static Tweener DOOffset(this Material target, Vector2 endValue, float duration)
         {
-            return TweenRunner.Add(new TweenerCore<Vector2>(
+            return TweenRunner.Add(target, new TweenerCore<Vector2>(
                 () => target.mainTextureOffset, v => target.mainTextureOffset = v, endValue, duration,
                 (a, b) => a + b, (a, b) => a - b, (a, f) => a * f));
         }

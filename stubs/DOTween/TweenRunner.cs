@@ -56,10 +56,16 @@ namespace DG.Tweening.Core
 
         public static int Count { get { return tweens.Count; } }
 
-        internal static T Add<T>(T tween) where T : Tween
+        internal static T Add<T>(object target, T tween) where T : Tween
         {
+            tween.target = target;
             tweens.Add(tween);
             return tween;
+        }
+
+        internal static int Kill(object target)
+        {
+            return tweens.RemoveAll(t => t.target == target);
         }
 
         public static void Clear()
@@ -76,6 +82,9 @@ namespace DG.Tweening.Core
                 // A Clear from inside an OnComplete ends this pass.
                 if (clears != clearsBefore)
                     return;
+                // A tween killed from inside an OnComplete does not advance.
+                if (!tweens.Contains(tween))
+                    continue;
                 if (Advance(tween, scaledDeltaTime))
                 {
                     tweens.Remove(tween);

@@ -23,6 +23,8 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
         public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
+        /// <summary>The game destroys only textures, which hold no native memory here: nothing is left to free.</summary>
+        public static void Destroy(Object obj) { }
 
         /// <summary>Active GameObjects, or components on active GameObjects.</summary>
         public static Object[] FindObjectsOfType(Type type)
