@@ -1633,7 +1633,7 @@ public class Ui_Manager : MonoBehaviour
     private void SpawnPlayerRestart()
     {
         bool valueBack = false;
-        while (!valueBack)
+        for (int tries = 0; !valueBack && tries < 100; tries++)
         {
             valueBack = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }
@@ -1738,7 +1738,7 @@ public class Ui_Manager : MonoBehaviour
     private void SpawnPlayerRevive()
     {
         bool valueBack = false;
-        while (!valueBack)
+        for (int tries = 0; !valueBack && tries < 100; tries++)
         {
             valueBack = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }

@@ -281,6 +281,7 @@ public class JobTests : GameTest
         Assert.Equal(5, PlayerPrefs_Saves.LoadConsumables());
         Assert.Equal(1, Output.Split("AdMob: interstitial shown").Length - 1);
 
+        Crowd();
         Do("tap revive_Btn", "wait 1");
         Assert.True(PlayerHead.gameObject.activeSelf);
         Assert.True(scene.gameUi.game_Gui.thisPanel.activeSelf);
