@@ -82,9 +82,6 @@ namespace DG.Tweening.Core
                 // A Clear from inside an OnComplete ends this pass.
                 if (clears != clearsBefore)
                     return;
-                // A tween killed from inside an OnComplete does not advance.
-                if (!tweens.Contains(tween))
-                    continue;
                 if (Advance(tween, scaledDeltaTime))
                 {
                     tweens.Remove(tween);
