@@ -72,8 +72,7 @@ public class AIEnemies_Manager : MonoBehaviour
         enemyAllReferences.snakeHead.position = new Vector3(_randomX, gameValues_Manager.heightSpawn, _randomZ);
 
         //distance player
-        float _distance = 100.0f;
-        _distance = Mathf.Abs(Vector3.Distance(enemyAllReferences.snakeHead.position, gameController.playerAllReferences.snakeHead.position));
+        float _distance = Mathf.Abs(Vector3.Distance(enemyAllReferences.snakeHead.position, gameController.playerAllReferences.snakeHead.position));
 
         //no shapes overlap
         if((Physics.CheckBox(enemyAllReferences.snakeHead.position, Vector3.one*10.0f, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) || _distance < minSpawnEnemyDistance) && tries < 100){

@@ -217,9 +217,7 @@ public class AllReferencesManager : MonoBehaviour {
 
     private void CheckCanPlay()
     {
-        bool visible = false;
-
-        visible = snakeHeadRenderer.isVisible;
+        bool visible = snakeHeadRenderer.isVisible;
 
         int activeParts = bodyPartsMovement.ReturnActiveParts();
 

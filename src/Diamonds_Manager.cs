@@ -54,14 +54,14 @@ public class Diamonds_Manager : MonoBehaviour {
 		float z = gameValues_Manager.ReturnLevelBounds ().z + wallsOffset;
 
 		float randomX = Random.Range (-x, x);
-		float randomY = diamond.transform.position.y;
+		float height = diamond.transform.position.y;
 
 		float randomZ = Random.Range (-z, z);
-		diamond.transform.position = new Vector3 (randomX, randomY, randomZ);
+		diamond.transform.position = new Vector3 (randomX, height, randomZ);
 
 		// If a 6x6x6 box overlaps anything on spawnMask, triggers included, the spot is rerolled,
 		// up to 100 times; then the last spot is kept.
-		if (Physics.CheckBox (diamond.transform.position, Vector3.one * 3, Quaternion.identity, (int)gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) && tries < 100) {
+		if (Physics.CheckBox (diamond.transform.position, Vector3.one * 3, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) && tries < 100) {
 			SetDiamond (diamond, tries + 1);
 		} else {
 			diamond.SetActive (true);

@@ -74,8 +74,6 @@ public class GameValues_Manager : MonoBehaviour {
 	{
 		bool spawned = false;
 
-		float wallsOffset = this.wallsOffset;
-
 		float x = ReturnLevelBounds ().x + wallsOffset;
 		float z = ReturnLevelBounds ().z + wallsOffset;
 
@@ -83,7 +81,7 @@ public class GameValues_Manager : MonoBehaviour {
 		float randomZ = Random.Range (-z, z);
 
 		player.transform.position = new Vector3 (randomX, heightSpawn, randomZ);
-		if (Physics.CheckBox (player.transform.position, Vector3.one * 15, Quaternion.identity, (int)spawnMask, QueryTriggerInteraction.Collide)) {
+		if (Physics.CheckBox (player.transform.position, Vector3.one * 15, Quaternion.identity, spawnMask, QueryTriggerInteraction.Collide)) {
 			spawned = false;
 		} else {
 			spawned = true;
@@ -104,13 +102,11 @@ public class GameValues_Manager : MonoBehaviour {
 		float _x = position.x;
 		float _z = position.z;
 
-		float offset = wallsOffset;
-
 		// Edges count as outside. Uses the same SpawnBounds plus wallsOffset range as spawning.
-		if (_x >= SpawnBounds.x + offset ||
-			_x <= -(SpawnBounds.x + offset) ||
-			_z >= SpawnBounds.z + offset ||
-			_z <= -(SpawnBounds.z + offset)) {
+		if (_x >= SpawnBounds.x + wallsOffset ||
+			_x <= -(SpawnBounds.x + wallsOffset) ||
+			_z >= SpawnBounds.z + wallsOffset ||
+			_z <= -(SpawnBounds.z + wallsOffset)) {
 			IsInside = false;
 		}
 
@@ -119,7 +115,7 @@ public class GameValues_Manager : MonoBehaviour {
 
 	void SetLevelBounds()
 	{
-		float upXZ = 4f;
+		float sideWallsExtraLength = 4f;
 		float height = 5f;
 
 		floor.localScale = new Vector3 (floorSize, floorSize, 1);
@@ -137,9 +133,9 @@ public class GameValues_Manager : MonoBehaviour {
 		// Parented to the floor's parent rather than the floor, so the floor's scale does not
 		// stretch the walls.
 		leftWall.transform.SetParent (floor.transform.parent);
-		// Side walls are upXZ (4) longer than the floor so their ends cover the 2-unit-thick top
+		// Side walls are sideWallsExtraLength (4) longer than the floor so their ends cover the 2-unit-thick top
 		// and bottom walls. With floorSize 100 they reach z ±52.
-		leftWall.transform.localScale = new Vector3 (2, height, LevelSize.z + upXZ);
+		leftWall.transform.localScale = new Vector3 (2, height, LevelSize.z + sideWallsExtraLength);
 		// Walls are 2 thick and shifted out by half that, so the inner face lies on the floor
 		// edge. For example, a Bounds.x of 50 puts the centre at -51.
 		leftWall.transform.position = new Vector3 (-Bounds.x - leftWall.transform.localScale.x/2, 0, 0);
@@ -150,7 +146,7 @@ public class GameValues_Manager : MonoBehaviour {
 		GameObject rightWall = Instantiate (wall);
 		rightWall.name = "Right Wall";
 		rightWall.transform.SetParent (floor.transform.parent);
-		rightWall.transform.localScale = new Vector3 (2, height, LevelSize.z + upXZ);
+		rightWall.transform.localScale = new Vector3 (2, height, LevelSize.z + sideWallsExtraLength);
 		rightWall.transform.position = new Vector3 (Bounds.x + rightWall.transform.localScale.x/2, 0, 0);
 		rightWall.transform.FindChild ("Quad_Right").gameObject.SetActive (true);
 

@@ -24,7 +24,7 @@ public class Global_Functions : MonoBehaviour
 
         double delta = watch.ElapsedMilliseconds;
 
-        print("Execution Time " + ((delta / 1000.0)) + " s");
+        print("Execution Time " + (delta / 1000.0) + " s");
     }
 
     public static void DeletePlayerPrefs()

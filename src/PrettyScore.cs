@@ -9,7 +9,7 @@ public static class PrettyScore {
     {
         if (score < 1000f)
         {
-            return score.ToString("0") + string.Empty; //smaller than 1 000
+            return score.ToString("0"); //smaller than 1 000
         }
         else if (score < 1000000f)
         {

@@ -23,9 +23,7 @@ public class SmoothCameraFollow : MonoBehaviour {
 	{
 		if (playerTr == null) return;
 
-		Vector3 temp = playerTr.position;
-		Vector3 currentPosition = temp + StartDistance;
-		Vector3 newPos = new Vector3 (currentPosition.x, currentPosition.y, currentPosition.z);
+		Vector3 newPos = playerTr.position + StartDistance;
 
 		float distance = Vector3.Distance (newPos, thisTransform.position);
 		// Within the offset distance the camera stays still. Vector3.Lerp clamps t to 1, so

@@ -31,7 +31,7 @@ public class Stage {
 	public float PercentLerp(float length)
 	{
 		// To Lerp between min and max
-		return ((float)length - (float)minLength) / ((float)maxLength - (float)minLength);
+		return (length - minLength) / (maxLength - minLength);
 	}
 
 	// If length is between the specific stage, then this player can do the magic

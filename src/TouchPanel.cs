@@ -66,6 +66,6 @@ public class TouchPanel : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 
     public bool GetIsBoosting()
     {
-        return pointerID_boost != -2 ? true : false;
+        return pointerID_boost != -2;
     }
 }
