@@ -527,7 +527,7 @@ public class AIMovement : MonoBehaviour {
 
         // Hits on parts whose grandparent is this snake's parent are skipped, so a snake does not
         // swerve from its own body.
-        if (Physics.SphereCast(thisTransform.position, thisTransform.localScale.x * .75f, thisTransform.forward, out hit, raycastDistance, (int)allReferencesManager.gameController.partLayer, QueryTriggerInteraction.Collide) && hit.transform.parent.parent != thisTransform.parent)
+        if (Physics.SphereCast(thisTransform.position, thisTransform.localScale.x * .75f, thisTransform.forward, out hit, raycastDistance, allReferencesManager.gameController.partLayer, QueryTriggerInteraction.Collide) && hit.transform.parent.parent != thisTransform.parent)
         {
             Vector3 targetDirLocal = thisTransform.InverseTransformPoint(hit.transform.position);
 
@@ -568,14 +568,14 @@ public class AIMovement : MonoBehaviour {
         float minDistEnemy = allReferencesManager.gameController.huntDistance;
         float targetDist;
 
-        int length = Physics.OverlapBoxNonAlloc(thisTransform.position, new Vector3(1, 1, 1) * minDistEnemy, hitColliders, Quaternion.identity, (int)allReferencesManager.gameController.shapesLayer, QueryTriggerInteraction.Collide);
+        int hitCount = Physics.OverlapBoxNonAlloc(thisTransform.position, new Vector3(1, 1, 1) * minDistEnemy, hitColliders, Quaternion.identity, allReferencesManager.gameController.shapesLayer, QueryTriggerInteraction.Collide);
 
         if (hitColliders == null || hitColliders.Length == 0)
         {
             return;
         }
 
-        for (int i = 0; i < length; i++)
+        for (int i = 0; i < hitCount; i++)
         {
             if (i >= hitColliders.Length || hitColliders[i] == null)
             {

@@ -16,7 +16,7 @@ public class BodyPartsMovement : MonoBehaviour
     /// -1 means no factor drawn yet. An AI draws one in [1, 5) on its first SetLength and keeps it
     /// for the life of this component.
     /// </summary>
-    float randomSeed = -1;
+    float lengthCapFactor = -1;
     float radius;
     int stageIndex;
     int activeBodyParts;
@@ -171,9 +171,9 @@ public class BodyPartsMovement : MonoBehaviour
     {
         for (int i = 0, stagesLenght = allReferencesManager.gameValues_Manager.Stages.Length; i < stagesLenght; i++)
         {
-            bool afterThanMin = allReferencesManager.gameValues_Manager.Stages[i].SetStageIndex(length);
+            bool inStage = allReferencesManager.gameValues_Manager.Stages[i].SetStageIndex(length);
 
-            if (afterThanMin == true && i != stageIndex)
+            if (inStage && i != stageIndex)
             {
                 stageIndex = i;
                 break;
@@ -199,17 +199,17 @@ public class BodyPartsMovement : MonoBehaviour
         // to prevent ai to grow exponentially
         if (allReferencesManager.isAI)
         {
-            if (randomSeed == -1)
+            if (lengthCapFactor == -1)
             {
-                randomSeed = UnityEngine.Random.Range(1f, 5f);
+                lengthCapFactor = UnityEngine.Random.Range(1f, 5f);
             }
 
             float opponentLength = allReferencesManager.gameController.playerAllReferences.bodyPartsMovement.ReturnLength();
             // Example: player length 2000 and factor 2 give a cap of (3000 + 1000) * 2 = 8000. A
             // change that ends above the cap is undone entirely, not clipped.
-            float finalLength = ((opponentLength * 1.5f) + 1000f) * randomSeed;
+            float lengthCap = ((opponentLength * 1.5f) + 1000f) * lengthCapFactor;
 
-            if (length > finalLength)
+            if (length > lengthCap)
             {
                 length = lastLength;
                 return;
@@ -465,11 +465,11 @@ public class BodyPartsMovement : MonoBehaviour
     /// <summary>
     /// Each offset builds on the previous one rather than on the starting position.
     /// </summary>
-    void SpawnShapesBodyParts(Vector3 tempPosition, int number, float radius, bool changeTag)
+    void SpawnShapesBodyParts(Vector3 tempPosition, int number, float spread, bool changeTag)
     {
         for (int i = 0; i < number; i++)
         {
-            tempPosition += new Vector3(Random.Range(-radius, radius), 0, Random.Range(-radius, radius));
+            tempPosition += new Vector3(Random.Range(-spread, spread), 0, Random.Range(-spread, spread));
 
             allReferencesManager.shapes_Manager.FirstAvailableShapeReUse(tempPosition, changeTag);
         }
@@ -493,10 +493,10 @@ public class BodyPartsMovement : MonoBehaviour
     public void Die(bool spawnShapes)
     {
         // for shapes
-        float radius = Random.Range(0f, 1.5f);
+        float spread = Random.Range(0f, 1.5f);
         int min = 1; int max = 3; // from 1 to 2
-        int value = Random.Range(min, max);
-        value = 1;
+        int shapesPerPart = Random.Range(min, max);
+        shapesPerPart = 1;
 
         // && binds tighter than ||. The player always gets the effects; an AI gets them only while
         // playing.
@@ -508,7 +508,7 @@ public class BodyPartsMovement : MonoBehaviour
 
         allReferencesManager.snakeHead.gameObject.SetActive(false);
 
-        if (spawnShapes) { SpawnShapesBodyParts(allReferencesManager.snakeHead.position, value, radius, false); }
+        if (spawnShapes) { SpawnShapesBodyParts(allReferencesManager.snakeHead.position, shapesPerPart, spread, false); }
 
         // Only active parts drop shapes.
         for (int i = 0; i < activeBodyParts; i++)
@@ -516,7 +516,7 @@ public class BodyPartsMovement : MonoBehaviour
             allReferencesManager.BodyParts[i].gameObject.SetActive(false);
 
             // for shapes
-            if (spawnShapes) { SpawnShapesBodyParts(allReferencesManager.BodyParts[i].position, value, radius, false); }
+            if (spawnShapes) { SpawnShapesBodyParts(allReferencesManager.BodyParts[i].position, shapesPerPart, spread, false); }
         }
 
         if (allReferencesManager.isPlayer)
@@ -554,12 +554,12 @@ public class BodyPartsMovement : MonoBehaviour
     public void ResetAI()
     {
         float playerLength = allReferencesManager.gameController.playerAllReferences.bodyPartsMovement.ReturnLength();
-        float ran = 1000f;
+        float lengthSpread = 1000f;
 
         // Example: player length 300 gives a draw in [-700, 1300], floored at 0.
-        float randomLength = playerLength + Random.Range(-ran, ran);
+        float randomLength = playerLength + Random.Range(-lengthSpread, lengthSpread);
 
-        randomLength = Mathf.Clamp(randomLength, 0, playerLength + ran);
+        randomLength = Mathf.Clamp(randomLength, 0, playerLength + lengthSpread);
 
         // Cleared first so that SetLength adds randomLength to zero. The AI cap still applies.
         length = 0;

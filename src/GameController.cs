@@ -244,7 +244,7 @@ public class GameController : MonoBehaviour
         {
             yield return wait_1;
 
-            var items = aiEnemies_Manager.EnemiesAllReferences.Values.OrderByDescending(pair => pair.bodyPartsMovement.ReturnLength());
+            var items = aiEnemies_Manager.EnemiesAllReferences.Values.OrderByDescending(enemy => enemy.bodyPartsMovement.ReturnLength());
             float playerScore = playerAllReferences.bodyPartsMovement.ReturnLength();
 
             int i = 0;

@@ -91,10 +91,10 @@ public class GameUi_Manager : MonoBehaviour {
 		}
 	}
 
-	public void OpenRatePopUp(int Level)
+	public void OpenRatePopUp(int length)
 	{
-		// Shown only from level game_Gui.length onward, and only while the saved flag allows it.
-		if (Level >= game_Gui.length && PlayerPrefs_Settings.LoadShowRatePopUp ()) {
+		// Shown only from length game_Gui.length onward, and only while the saved flag allows it.
+		if (length >= game_Gui.length && PlayerPrefs_Settings.LoadShowRatePopUp ()) {
 			NativeRatePopUp ();
 		}
 	}

@@ -43,16 +43,16 @@ public class Shapes_Manager : MonoBehaviour
         GameObject _parent = new GameObject("Shapes Parent");
         for (int i = 0; i < startShapes; i++)
         {
-            GameObject _temp = Instantiate(Shapes[Random.Range(0, Shapes.Length)]);
-            _temp.name="Shape_"+i;
-            _temp.transform.SetParent(_parent.transform);
-            _temp.SetActive(true);
+            GameObject _shape = Instantiate(Shapes[Random.Range(0, Shapes.Length)]);
+            _shape.name="Shape_"+i;
+            _shape.transform.SetParent(_parent.transform);
+            _shape.SetActive(true);
             //add
-            ShapesLogic.Add(_temp.name, _temp.GetComponent<ShapeLogic>());
+            ShapesLogic.Add(_shape.name, _shape.GetComponent<ShapeLogic>());
             // Scale and length points must be set before the shape is placed.
-            ShapesLogic[_temp.name].SetValues();
+            ShapesLogic[_shape.name].SetValues();
             //spawn
-            SetShape(_temp);
+            SetShape(_shape);
         }
     }
 

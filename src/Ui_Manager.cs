@@ -560,12 +560,12 @@ public class Ui_Manager : MonoBehaviour
     }
     private void SpawnPlayer()
     {
-        bool valueBack = false;
-        for (int tries = 0; !valueBack && tries < 100; tries++)
+        bool spawned = false;
+        for (int tries = 0; !spawned && tries < 100; tries++)
         {
             // This loops until SetPlayer returns true, all within one frame, up to 100 times;
             // SetPlayer always moves the player, so the last spot is kept.
-            valueBack = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
+            spawned = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }
 
         // The camera must target the head before it is activated, so the first visible frame
@@ -1051,7 +1051,7 @@ public class Ui_Manager : MonoBehaviour
             }
 
             //SPAWNING PLAYER BUTTONS
-            GameObject btnClone = (GameObject)Instantiate(shop_Gui.btn1_Row1.gameObject);
+            GameObject btnClone = Instantiate(shop_Gui.btn1_Row1.gameObject);
             btnClone.transform.SetParent(shop_Gui.scrollViewClassic.transform, true);
             btnClone.SetActive(true);
             btnClone.name = "Button " + playerPrefs_Players.Players_SetUp[i].columnName;
@@ -1150,7 +1150,7 @@ public class Ui_Manager : MonoBehaviour
             }
 
             //SPAWNING PLAYER BUTTONS
-            GameObject btnClone = (GameObject)Instantiate(shop_Gui.btn1_Row1.gameObject);
+            GameObject btnClone = Instantiate(shop_Gui.btn1_Row1.gameObject);
             btnClone.transform.SetParent(shop_Gui.scrollViewLegendary.transform, true);
             btnClone.SetActive(true);
             btnClone.name = "Button " + playerPrefs_Players.PlayersLegendary_SetUp[i].columnName;
@@ -1240,7 +1240,7 @@ public class Ui_Manager : MonoBehaviour
             }
 
             //SPAWNING PLAYER BUTTONS
-            GameObject btnClone = (GameObject)Instantiate(shop_Gui.btn1_Row1.gameObject);
+            GameObject btnClone = Instantiate(shop_Gui.btn1_Row1.gameObject);
             btnClone.transform.SetParent(shop_Gui.scrollViewHats.transform, true);
             btnClone.SetActive(true);
             btnClone.name = "Button " + playerPrefs_Players.PlayersHats_SetUp[i].columnName;
@@ -1406,7 +1406,7 @@ public class Ui_Manager : MonoBehaviour
     private void LoadSelectedPlayer()
     {
         string player = PlayerPrefs_Players.LoadSelectedPlayer_Name();
-        bool playerIt = false;
+        bool playerFound = false;
         int tempCount = PlayersValues.Length;
 
         for (int i = 0; i < tempCount; ++i)
@@ -1414,13 +1414,13 @@ public class Ui_Manager : MonoBehaviour
             if (player.Equals(PlayersValues[i].columnName))
             {
                 gameController.SetPlayerValues(PlayersValues[i].player.transform);
-                playerIt = true;
+                playerFound = true;
                 print("Player Found");
                 break;
             }
         }
 
-        if (!playerIt)
+        if (!playerFound)
         {
             PlayerPrefs_Players.SaveSelectedPlayer_Name(PlayersValues[0].columnName);
             gameController.SetPlayerValues(PlayersValues[0].player.transform);
@@ -1434,19 +1434,19 @@ public class Ui_Manager : MonoBehaviour
     private void ChangePlayer()
     {
         string player = PlayerPrefs_Players.LoadSelectedPlayer_Name();
-        bool playerIt = false;
+        bool playerFound = false;
         int tempCount = PlayersValues.Length;
         for (int i = 0; i < tempCount; ++i)
         {
             if (player.Equals(PlayersValues[i].columnName))
             {
                 gameController.SetPlayerValues(PlayersValues[i].player.transform);
-                playerIt = true;
+                playerFound = true;
                 break;
             }
         }
 
-        if (!playerIt)
+        if (!playerFound)
         {
             PlayerPrefs_Players.SaveSelectedPlayer_Name(PlayersValues[0].columnName);
             gameController.SetPlayerValues(PlayersValues[0].player.transform);
@@ -1456,7 +1456,7 @@ public class Ui_Manager : MonoBehaviour
     private void OpenPlayerShop()
     {
         string player = PlayerPrefs_Players.LoadSelectedPlayer_Name();
-        bool playerIt = false;
+        bool playerFound = false;
         int tempCount = PlayersValues.Length;
 
         // All shop copies are hidden first, so at most one is active after the match below.
@@ -1470,12 +1470,12 @@ public class Ui_Manager : MonoBehaviour
             if (player.Equals(PlayersValues[i].columnName))
             {
                 PlayersValues[i].playerShop.SetActive(true);
-                playerIt = true;
+                playerFound = true;
                 break;
             }
         }
 
-        if (!playerIt)
+        if (!playerFound)
         {
             PlayerPrefs_Players.SaveSelectedPlayer_Name(PlayersValues[0].columnName);
             PlayersValues[0].playerShop.SetActive(true);
@@ -1496,7 +1496,7 @@ public class Ui_Manager : MonoBehaviour
 
         // Players whose lock overlay is inactive count as unlocked. For example, 3 of 12 gives 25.
         // An empty list makes 0 / 0, which is NaN as a float.
-        return (float)counter / (float)UnLockedImagesClassic.Count * 100.0f;
+        return (float)counter / UnLockedImagesClassic.Count * 100.0f;
     }
     private float PercentUnlockedLegendary()
     {
@@ -1510,7 +1510,7 @@ public class Ui_Manager : MonoBehaviour
         }
 
         // Same count as the classic percentage, over the legendary overlays.
-        return (float)counter / (float)UnLockedImagesLegendary.Count * 100.0f;
+        return (float)counter / UnLockedImagesLegendary.Count * 100.0f;
     }
     private float PercentUnlockedHats()
     {
@@ -1524,7 +1524,7 @@ public class Ui_Manager : MonoBehaviour
         }
 
         // Same count as the classic percentage, over the hat overlays.
-        return (float)counter / (float)UnLockedImagesHats.Count * 100.0f;
+        return (float)counter / UnLockedImagesHats.Count * 100.0f;
     }
 
     /// <summary>
@@ -1632,10 +1632,10 @@ public class Ui_Manager : MonoBehaviour
     }
     private void SpawnPlayerRestart()
     {
-        bool valueBack = false;
-        for (int tries = 0; !valueBack && tries < 100; tries++)
+        bool spawned = false;
+        for (int tries = 0; !spawned && tries < 100; tries++)
         {
-            valueBack = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
+            spawned = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }
 
         smoothCameraFollow.SetPlayer(gameController.playerAllReferences.snakeHead); //can be use for transform of the network players
@@ -1737,10 +1737,10 @@ public class Ui_Manager : MonoBehaviour
     }
     private void SpawnPlayerRevive()
     {
-        bool valueBack = false;
-        for (int tries = 0; !valueBack && tries < 100; tries++)
+        bool spawned = false;
+        for (int tries = 0; !spawned && tries < 100; tries++)
         {
-            valueBack = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
+            spawned = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }
 
         smoothCameraFollow.SetPlayer(gameController.playerAllReferences.snakeHead); //can be use for transform of the network players
