@@ -5,7 +5,7 @@ using TMPro.Examples;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 18: each component placed in a scene does what it says.</summary>
+/// <summary>Each component placed in a scene does what it says.</summary>
 public class ComponentTests : GameTest
 {
     static GameObject Obj(string name, Vector3 at = default, GameObject parent = null, bool active = true)

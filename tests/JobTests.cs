@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md (1 to 17), through the example's scene and typed commands.</summary>
+/// <summary>One test for each thing the game does, through the example's scene and typed commands.</summary>
 public class JobTests : GameTest
 {
     [Fact]

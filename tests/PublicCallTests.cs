@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 using static PlayerPrefs_Saves;
 
-/// <summary>Job 19: the game's public calls give what they promise.</summary>
+/// <summary>The game's public calls give what they promise.</summary>
 public class PublicCallTests : GameTest
 {
     [Fact]
