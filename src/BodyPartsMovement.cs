@@ -171,7 +171,7 @@ public class BodyPartsMovement : MonoBehaviour
     {
         for (int i = 0, stagesLenght = allReferencesManager.gameValues_Manager.Stages.Length; i < stagesLenght; i++)
         {
-            bool inStage = allReferencesManager.gameValues_Manager.Stages[i].SetStageIndex(length);
+            bool inStage = allReferencesManager.gameValues_Manager.Stages[i].AcceptsLength(length);
 
             if (inStage && i != stageIndex)
             {

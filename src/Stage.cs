@@ -35,7 +35,7 @@ public class Stage {
 	}
 
 	// If length is between the specific stage, then this player can do the magic
-	public bool SetStageIndex(float length)
+	public bool AcceptsLength(float length)
 	{
 		// If the length is between to stages, so he can go for the magic he wants
 		bool CanBeHere = false;

@@ -31,7 +31,7 @@ public class PublicCallTests : GameTest
     public void Stage_HoldsLengthsFromMinUpToMaxAndLerpsUnclamped()
     {
         var stage = new Stage { minLength = 10, maxLength = 25 };
-        Assert.Equal(new[] { true, true, false, false }, new[] { 10, 24.9f, 25, 9.9f }.Select(stage.SetStageIndex));
+        Assert.Equal(new[] { true, true, false, false }, new[] { 10, 24.9f, 25, 9.9f }.Select(stage.AcceptsLength));
         Assert.Equal(0.4f, stage.PercentLerp(16), 4);
         Assert.Equal(2f, stage.PercentLerp(40), 4);
     }
