@@ -75,7 +75,7 @@ public class AIEnemies_Manager : MonoBehaviour
         float _distance = Mathf.Abs(Vector3.Distance(enemyAllReferences.snakeHead.position, gameController.playerAllReferences.snakeHead.position));
 
         //no shapes overlap
-        if((Physics.CheckBox(enemyAllReferences.snakeHead.position, Vector3.one*10.0f, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) || _distance < minSpawnEnemyDistance) && tries < 100){
+        if((Physics.CheckBox(enemyAllReferences.snakeHead.position, Vector3.one*10.0f, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) || _distance < minSpawnEnemyDistance) && tries < GameValues_Manager.spawnTries){
             SetEnemy(enemyAllReferences, tries + 1);
         } else {
             enemyAllReferences.snakeHead.gameObject.SetActive(true);

@@ -61,7 +61,7 @@ public class Diamonds_Manager : MonoBehaviour {
 
 		// If a 6x6x6 box overlaps anything on spawnMask, triggers included, the spot is rerolled,
 		// up to 100 times; then the last spot is kept.
-		if (Physics.CheckBox (diamond.transform.position, Vector3.one * 3, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) && tries < 100) {
+		if (Physics.CheckBox (diamond.transform.position, Vector3.one * 3, Quaternion.identity, gameValues_Manager.spawnMask, QueryTriggerInteraction.Collide) && tries < GameValues_Manager.spawnTries) {
 			SetDiamond (diamond, tries + 1);
 		} else {
 			diamond.SetActive (true);

@@ -28,6 +28,8 @@ public class GameValues_Manager : MonoBehaviour {
 	// For the spawn of Players
 	public float heightSpawn;
 	public LayerMask spawnMask;
+	// Spawn spots are rerolled at most this many times; then the last spot is kept.
+	public const int spawnTries = 100;
 
 	#region PlayerStuff
 

@@ -561,7 +561,7 @@ public class Ui_Manager : MonoBehaviour
     private void SpawnPlayer()
     {
         bool spawned = false;
-        for (int tries = 0; !spawned && tries < 100; tries++)
+        for (int tries = 0; !spawned && tries < GameValues_Manager.spawnTries; tries++)
         {
             // This loops until SetPlayer returns true, all within one frame, up to 100 times;
             // SetPlayer always moves the player, so the last spot is kept.
@@ -1633,7 +1633,7 @@ public class Ui_Manager : MonoBehaviour
     private void SpawnPlayerRestart()
     {
         bool spawned = false;
-        for (int tries = 0; !spawned && tries < 100; tries++)
+        for (int tries = 0; !spawned && tries < GameValues_Manager.spawnTries; tries++)
         {
             spawned = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }
@@ -1738,7 +1738,7 @@ public class Ui_Manager : MonoBehaviour
     private void SpawnPlayerRevive()
     {
         bool spawned = false;
-        for (int tries = 0; !spawned && tries < 100; tries++)
+        for (int tries = 0; !spawned && tries < GameValues_Manager.spawnTries; tries++)
         {
             spawned = gameValues_Manager.SetPlayer(gameController.playerAllReferences.snakeHead.gameObject);
         }
