@@ -54,8 +54,6 @@ namespace DG.Tweening.Core
         static readonly List<Tween> tweens = new List<Tween>();
         static int clears;
 
-        public static int Count { get { return tweens.Count; } }
-
         internal static T Add<T>(object target, T tween) where T : Tween
         {
             tween.target = target;
